@@ -1,0 +1,10 @@
+public interface IRecyclableObject
+{
+    /// <summary>
+    /// True after Activate and false after Recycle.
+    /// </summary>
+    bool IsInUse { get; }
+
+    void Recycle();
+    void Activate();
+}
