@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Contract the presenters depend on instead of MovieDataModel directly.
+/// The model the presenters observe; loading start and finish drive the loading screen.
 /// </summary>
 public interface IModel
 {

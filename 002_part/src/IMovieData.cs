@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// One film's details, plus the image id and sprite from IImageUpdateable.
 /// </summary>
-public interface IMovieData : IImageUpdateable
+public partial interface IMovieData : IImageUpdateable
 {
     bool adult { get; }
     List<int> genre_ids { get; }

@@ -3,6 +3,9 @@
 /// </summary>
 public interface IPersistentData
 {
+    /// <summary>
+    /// Must be filled before the long details scene loads and reads it.
+    /// </summary>
     LongMovieDetails LongFormMovieDetails { get; }
 
     void SetMovieData(LongMovieDetails movieDetails);

@@ -12,6 +12,10 @@ public class URLCreator : MonoBehaviour
     private static readonly string popularMoviesURL = "https://api.themoviedb.org/3/movie/popular?api_key=<<api_key>>&language=en-US&page=1";
     private static readonly string configurationURL = "https://api.themoviedb.org/3/configuration?api_key=<<api_key>>";
 
+    //The MOVIE_API_URL environment variable, when set, replaces the API root of the templates.
+    private const string DEFAULT_API_ROOT = "https://api.themoviedb.org/3";
+    private static string ApiRoot { get { return System.Environment.GetEnvironmentVariable("MOVIE_API_URL") ?? DEFAULT_API_ROOT; } }
+
     //This key is used to save the image base URL to player preferences, 
     //which we do because retrieving the image base URL requires a network request
     private const string BASE_URL_KEY = "Image Base URL";
@@ -39,12 +43,12 @@ public class URLCreator : MonoBehaviour
 
     public static string GetPopularMovieURL()
     {
-        return popularMoviesURL.Replace(Constants.API_KEY_REPLACEMENT_KEY, Constants.API_KEY);
+        return popularMoviesURL.Replace(Constants.API_KEY_REPLACEMENT_KEY, Constants.API_KEY).Replace(DEFAULT_API_ROOT, ApiRoot);
     }
 
     public static string GetConfigurationURL()
     {
-        return configurationURL.Replace(Constants.API_KEY_REPLACEMENT_KEY, Constants.API_KEY);
+        return configurationURL.Replace(Constants.API_KEY_REPLACEMENT_KEY, Constants.API_KEY).Replace(DEFAULT_API_ROOT, ApiRoot);
     }
 
     public static string GetImageURL(string filePath, string fileSize)
@@ -55,6 +59,6 @@ public class URLCreator : MonoBehaviour
 
     public static string GetGenreURL()
     {
-        return genreURL.Replace(Constants.API_KEY_REPLACEMENT_KEY, Constants.API_KEY);
+        return genreURL.Replace(Constants.API_KEY_REPLACEMENT_KEY, Constants.API_KEY).Replace(DEFAULT_API_ROOT, ApiRoot);
     }
 }

@@ -1,0 +1,100 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary> Starts the program as the example does, against the stand-in server on a free loopback port. </summary>
+public static class Game
+{
+    public static readonly int ServerPort = FreePort();
+    public static readonly MovieDatabaseServer Server = StartServer(ServerPort);
+
+    public static int FreePort()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    public static MovieDatabaseServer StartServer(int port)
+    {
+        MovieDatabaseServer server = new MovieDatabaseServer(port, MovieDatabaseServer.DefaultDataFolder);
+        server.Start();
+        return server;
+    }
+
+    public static string ApiRoot(int port)
+    {
+        return "http://127.0.0.1:" + port + "/3";
+    }
+
+    /// <summary> A first start: new data folder, the API at the given root (the shared server's by default). </summary>
+    public static void FirstStart(string apiRoot = null)
+    {
+        NewDataFolder(apiRoot);
+        Restart(false);
+    }
+
+    public static void NewDataFolder(string apiRoot = null)
+    {
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "carousel-tests", Guid.NewGuid().ToString("N")));
+        Environment.SetEnvironmentVariable("MOVIE_API_URL", apiRoot ?? ApiRoot(ServerPort));
+    }
+
+    /// <summary> A new process would start with no objects and the static fields unset. </summary>
+    public static void NewProcess()
+    {
+        Engine.Reset();
+        typeof(URLCreator).GetField("imageBaseURL", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        PersistentData.Instance = null;
+    }
+
+    public static void Restart(bool clearConfig)
+    {
+        NewProcess();
+        Player.Start(clearConfig);
+    }
+
+    public static string Title(int movieId)
+    {
+        return (string)Newtonsoft.Json.Linq.JArray.Parse(File.ReadAllText(Path.Combine(MovieDatabaseServer.DefaultDataFolder, "movies.json")))
+            .First(m => (int)m["id"] == movieId)["title"];
+    }
+
+    /// <summary> Runs a command as the example's input does. </summary>
+    public static void Do(string command)
+    {
+        Player.Do(command, new StringBuilder());
+    }
+
+    /// <summary> The paths the shared server was asked for while the action ran. </summary>
+    public static string[] RequestsDuring(Action action)
+    {
+        int before = Server.RequestedPaths.Count;
+        action();
+        return Server.RequestedPaths.Skip(before).ToArray();
+    }
+
+    public static int[] MoviesShown()
+    {
+        return Player.DisplayedItems().Select(i => i.MovieDataID).ToArray();
+    }
+
+    public static float[] Slots()
+    {
+        return Player.DisplayedItems().Select(i => Player.Degrees(MathF.Atan2(i.transform.localPosition.x, i.transform.localPosition.z) * Mathf.Rad2Deg)).ToArray();
+    }
+
+    public static string CacheFolder { get { return Path.Combine(Application.persistentDataPath, "ImageCache"); } }
+
+    /// <summary> The sample's movies by popularity, as the server gives them. </summary>
+    public static readonly int[] PopularOrder = { 1002, 1003, 1006, 1001, 1008, 1004, 1005, 1007 };
+}
