@@ -142,9 +142,17 @@ public static class Player
     {
         Transform camera = Camera.main.transform;
 
-        return Physics.Raycast(new Ray(camera.position, camera.forward), out RaycastHit hit)
-            && hit.transform.GetComponent<MovieDataDisplayItem>() != null
-            ? hit.transform.GetComponent<MovieDataDisplayItem>().MovieDataID : -1;
+        MovieDataDisplayItem item = Physics.Raycast(new Ray(camera.position, camera.forward), out RaycastHit hit)
+            ? hit.transform.GetComponent<MovieDataDisplayItem>() : null;
+
+        return item == null ? -1 : item.MovieDataID;
+    }
+
+    /// <summary> The angle of an item's slot around the carousel's centre. </summary>
+    public static float SlotAngle(MovieDataDisplayItem item)
+    {
+        Vector3 position = item.transform.localPosition;
+        return Degrees(MathF.Atan2(position.x, position.z) * Mathf.Rad2Deg);
     }
 
     /// <summary> An angle in 0..360, to a tenth of a degree. </summary>
@@ -174,14 +182,13 @@ public static class Player
 
         foreach (MovieDataDisplayItem item in DisplayedItems())
         {
-            Vector3 position = item.transform.localPosition;
-            float slot = Degrees(MathF.Atan2(position.x, position.z) * Mathf.Rad2Deg);
-            screen.AppendLine("  slot " + slot.ToString(CultureInfo.InvariantCulture) + ": movie " + item.MovieDataID
+            screen.AppendLine("  slot " + SlotAngle(item).ToString(CultureInfo.InvariantCulture) + ": movie " + item.MovieDataID
                 + ", poster " + Size(item.GetComponent<SpriteRenderer>().sprite)
                 + ", animation " + (item.GetComponent<Animator>().PlayedState ?? "none"));
         }
 
-        screen.AppendLine("straight ahead: " + (MovieAhead() == -1 ? "nothing" : "movie " + MovieAhead()));
+        int ahead = MovieAhead();
+        screen.AppendLine("straight ahead: " + (ahead == -1 ? "nothing" : "movie " + ahead));
         screen.AppendLine("info panel: " + (main.InfoPanel.activeSelf ? main.TitleText.text + " | " + main.OverviewText.text : "hidden"));
         screen.AppendLine("count: " + main.CountText.text);
         screen.AppendLine("genres: " + string.Join("  ", Toggles().Select(t => (t.isOn ? "[x] " : "[ ] ") + t.DisplayText.text)));

@@ -90,7 +90,7 @@ public static class Game
 
     public static float[] Slots()
     {
-        return Player.DisplayedItems().Select(i => Player.Degrees(MathF.Atan2(i.transform.localPosition.x, i.transform.localPosition.z) * Mathf.Rad2Deg)).ToArray();
+        return Player.DisplayedItems().Select(Player.SlotAngle).ToArray();
     }
 
     public static string CacheFolder { get { return Path.Combine(Application.persistentDataPath, "ImageCache"); } }
