@@ -43,6 +43,25 @@ public static class Game
         Restart(false);
     }
 
+    /// <summary> A first start against a server of its own, on a copy of the sample data that change alters first. </summary>
+    public static MovieDatabaseServer FirstStartWith(Action<string> change)
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "carousel-tests", Guid.NewGuid().ToString("N"));
+        foreach (string file in Directory.GetFiles(MovieDatabaseServer.DefaultDataFolder, "*", SearchOption.AllDirectories))
+        {
+            string copy = Path.Combine(folder, Path.GetRelativePath(MovieDatabaseServer.DefaultDataFolder, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+        change(folder);
+
+        int port = FreePort();
+        MovieDatabaseServer server = new MovieDatabaseServer(port, folder);
+        server.Start();
+        FirstStart(ApiRoot(port));
+        return server;
+    }
+
     public static void NewDataFolder(string apiRoot = null)
     {
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "carousel-tests", Guid.NewGuid().ToString("N")));

@@ -69,6 +69,21 @@ public class JobTests
 
         Game.Do("quit");
         Assert.False(Directory.Exists(Game.CacheFolder));
+
+        // A poster the server does not have: its error is logged and nothing is cached for it.
+        StringWriter errors = new StringWriter();
+        TextWriter console = Console.Error;
+        Console.SetError(errors);
+        try
+        {
+            Game.FirstStartWith(data => File.Delete(Path.Combine(data, "posters", "p1005.jpg"))).Dispose();
+        }
+        finally
+        {
+            Console.SetError(console);
+        }
+        Assert.Equal("HTTP/1.1 404 Not Found", errors.ToString().Trim());
+        Assert.Equal(7, Directory.GetFiles(Game.CacheFolder, "*.jpg").Length);
     }
 
     [Fact]
@@ -128,18 +143,22 @@ public class JobTests
     [Fact]
     public void MoreOpensTheSelectedMoviesDetailsAndBackReturnsToMain()
     {
-        Game.FirstStart();
-        Game.Do("click");
-        Game.Do("more");
+        // Movie 1002 also lists a genre id that the genre list lacks; it gives no name.
+        using (Game.FirstStartWith(data => File.WriteAllText(Path.Combine(data, "movies.json"),
+            File.ReadAllText(Path.Combine(data, "movies.json")).Replace("[28, 35]", "[28, 99, 35]"))))
+        {
+            Game.Do("click");
+            Game.Do("more");
 
-        Assert.Equal(Constants.LONG_DETAILS_DISPLAY_SCENE_NAME, Scenes.Current);
-        Assert.Equal(new[] { "Midnight Parcel", "   A courier has one night to deliver a box nobody will sign for.", "Release date: 2025-06-20", "Action, Comedy", "Rating: 6.9", "Votes: 2310" },
-            Scenes.Details.Texts.Select(t => t.text));
-        Assert.Equal(400, Scenes.Details.Poster.sprite.texture.width);
+            Assert.Equal(Constants.LONG_DETAILS_DISPLAY_SCENE_NAME, Scenes.Current);
+            Assert.Equal(new[] { "Midnight Parcel", "   A courier has one night to deliver a box nobody will sign for.", "Release date: 2025-06-20", "Action, Comedy", "Rating: 6.9", "Votes: 2310" },
+                Scenes.Details.Texts.Select(t => t.text));
+            Assert.Equal(400, Scenes.Details.Poster.sprite.texture.width);
 
-        Game.Do("back");
-        Assert.Equal(Constants.MAIN_SCENE_NAME, Scenes.Current);
-        Assert.Equal(Game.PopularOrder, Game.MoviesShown());
+            Game.Do("back");
+            Assert.Equal(Constants.MAIN_SCENE_NAME, Scenes.Current);
+            Assert.Equal(Game.PopularOrder, Game.MoviesShown());
+        }
     }
 
     [Fact]
@@ -158,7 +177,7 @@ public class JobTests
 
         Game.Do("clear");
         Assert.All(Player.Toggles(), t => Assert.False(t.isOn));
-        Assert.Equal(Game.PopularOrder.OrderBy(id => id), Game.MoviesShown().OrderBy(id => id));
+        Assert.Equal(Game.PopularOrder, Game.MoviesShown());
 
         Game.Do("filter");
         Assert.Empty(Game.MoviesShown());

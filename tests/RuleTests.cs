@@ -15,9 +15,10 @@ public class RuleTests
     };
 
     [Fact]
-    public void GenreNamesComeOnePerIdInTheMoviesOrder()
+    public void GenreNamesComeOnePerKnownIdInTheMoviesOrder()
     {
         Assert.Equal(new[] { "Comedy", "Action" }, MovieDetailsFactory.GetGenreDisplayNamesForMovie(new List<int> { 12, 5 }, genres));
+        Assert.Empty(MovieDetailsFactory.GetGenreDisplayNamesForMovie(new List<int> { 12 }, null));
     }
 
     [Fact]

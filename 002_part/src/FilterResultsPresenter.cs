@@ -78,8 +78,8 @@ public class FilterResultsPresenter
             filteredMovieData.AddRange(genreResults);
         }
 
-        //By this point we've queried all information needed. We can now display all of whatever we got.
-        foreach (IMovieData data in filteredMovieData)
+        //By this point we've queried all information needed. We can now display all of whatever we got, each movie once.
+        foreach (IMovieData data in filteredMovieData.Distinct())
         {
             movieDisplayView.AddMovie(data);
         }
@@ -88,7 +88,9 @@ public class FilterResultsPresenter
     /// <summary> For when the user hits "clear every filter", loop through all current unfiltered movies, displaying them again. </summary>
     private void FilterResultsView_OnClearAllFiltersEvent(object sender, System.EventArgs e)
     {
-        // Every stored movie is passed to AddMovie again.
+        //Empty the display first, so every stored movie is added again in its own order.
+        movieDisplayView.RemoveAllMovies();
+
         IEnumerable<IMovieData> currentMovieData = modelData.CurrentMovieData;
 
         foreach (IMovieData data in currentMovieData)

@@ -52,7 +52,7 @@ public class ImageRetriever : MonoBehaviour
 
         yield return webRequest.SendWebRequest();
 
-        if (webRequest.isNetworkError)
+        if (webRequest.isNetworkError || webRequest.isHttpError)
         {
             Debug.LogError(webRequest.error);
         }
@@ -74,6 +74,8 @@ public class ImageRetriever : MonoBehaviour
                 imageCache.CacheImageLocally(movieData.poster_path, sprite);
             }
         }
+
+        webRequest.Dispose();
     }
 
     private void OnApplicationQuit()

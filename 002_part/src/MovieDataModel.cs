@@ -45,6 +45,7 @@ public class MovieDataModel : IModel
         // batch through CurrentMovieData.
         OnFinishedLoadingMovieDataEvent?.Invoke(this, new System.EventArgs());
         storedMovieData.Clear();
+        movieDataToDisplay.Clear();
 
         foreach (MovieData data in movieData)
         {

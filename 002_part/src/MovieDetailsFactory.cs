@@ -21,6 +21,7 @@ public static class MovieDetailsFactory
     public static LongMovieDetails CreateLongMovieDetails(IMovieData data, List<Genre> genres)
     {
         LongMovieDetails details = new LongMovieDetails();
+        details.ID = data.id;
         details.MovieTitle = data.title;
         details.MovieDescription = data.overview;
         details.DisplaySprite = data.DisplaySprite;
@@ -34,21 +35,21 @@ public static class MovieDetailsFactory
 
     public static string[] GetGenreDisplayNamesForMovie(List<int> movieGenreIDs, List<Genre> allGenres)
     {
-        // Gives one name per id, in the movie's own order. For example, ids [5, 9] give two names
-        // in that order.
+        // Gives one name per known id, in the movie's own order. For example, ids [5, 9] give two
+        // names in that order; an id with no match in allGenres, or a null allGenres, gives none.
         string[] genreNames = new string[movieGenreIDs.Count];
 
         for (int i = 0; i < movieGenreIDs.Count; i++)
         {
-            var genre = allGenres.FirstOrDefault(x => x.id == movieGenreIDs[i]);
-            genreNames[i] = genre.name;
+            var genre = allGenres?.FirstOrDefault(x => x.id == movieGenreIDs[i]);
+            genreNames[i] = genre?.name;
         }
-        return genreNames;
+        return genreNames.Where(x => x != null).ToArray();
     }
 
     /// <summary>
-    /// Unlike the name lookup, this returns an empty list for null input and skips ids with no
-    /// match in allGenres.
+    /// Like the name lookup, this skips ids with no match in allGenres and gives none for a null
+    /// allGenres; unlike it, a null id list gives an empty list too.
     /// </summary>
     public static List<Genre> GetGenresForMovie(List<int> movieGenreIDs, List<Genre> allGenres)
     {

@@ -95,6 +95,7 @@ public class MovieDisplayPresenter
         if (modelData != null)
         {
             modelData.OnNewMovieAddedEvent -= Model_OnNewMovieAddedEvent;
+            modelData.OnFinishedLoadingMovieDataEvent -= ModelData_OnFinishedLoadingMovieDataEvent;
         }
 
         if (movieDisplay != null)

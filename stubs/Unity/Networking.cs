@@ -38,6 +38,8 @@ namespace UnityEngine.Networking
 
         /// <summary> Set only when no answer came; an HTTP error status still hands its body on. </summary>
         public bool isNetworkError { get; private set; }
+        /// <summary> Set when the answer has an error status; error then names it. </summary>
+        public bool isHttpError { get; private set; }
         public string error { get; private set; }
 
         public static UnityWebRequest Get(string uri)
@@ -62,6 +64,8 @@ namespace UnityEngine.Networking
                 using (HttpResponseMessage response = await client.GetAsync(url))
                 {
                     downloadHandler.data = await response.Content.ReadAsByteArrayAsync();
+                    isHttpError = !response.IsSuccessStatusCode;
+                    error = isHttpError ? "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase : null;
                 }
             }
             catch (Exception e)
