@@ -24,9 +24,9 @@ public static class Game
         return port;
     }
 
-    public static MovieDatabaseServer StartServer(int port)
+    public static MovieDatabaseServer StartServer(int port, string dataFolder = null)
     {
-        MovieDatabaseServer server = new MovieDatabaseServer(port, MovieDatabaseServer.DefaultDataFolder);
+        MovieDatabaseServer server = new MovieDatabaseServer(port, dataFolder ?? MovieDatabaseServer.DefaultDataFolder);
         server.Start();
         return server;
     }
@@ -56,8 +56,7 @@ public static class Game
         change(folder);
 
         int port = FreePort();
-        MovieDatabaseServer server = new MovieDatabaseServer(port, folder);
-        server.Start();
+        MovieDatabaseServer server = StartServer(port, folder);
         FirstStart(ApiRoot(port));
         return server;
     }
