@@ -1,5 +1,5 @@
 // Stand-in for the Unity editor (not the editor): custom inspectors, serialized objects and the
-// one GUI call the parts make, which draws a line of text.
+// one GUI call the scripts make, which draws a line of text.
 using System;
 using System.Collections.Generic;
 using System.Linq;

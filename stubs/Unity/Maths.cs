@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not the engine): vectors, rotations and Mathf as the parts use them.
+// Stand-in for the Unity engine (not the engine): vectors, rotations and Mathf as the scripts use them.
 using System;
 
 namespace UnityEngine

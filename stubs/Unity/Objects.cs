@@ -121,7 +121,7 @@ namespace UnityEngine
 
     public enum Space { World, Self }
 
-    /// <summary> Position and rotation only; the parts use no scale. </summary>
+    /// <summary> Position and rotation only; the scripts use no scale. </summary>
     public sealed class Transform : Component, IEnumerable
     {
         private Transform parentTransform;
