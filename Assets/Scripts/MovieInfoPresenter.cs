@@ -31,7 +31,7 @@ public class MovieInfoPresenter
             PersistentData.Instance.SetMovieData(details);
 
             // Must match a scene name in the build settings.
-            UnityEngine.SceneManagement.SceneManager.LoadScene("Long Details Display");
+            UnityEngine.SceneManagement.SceneManager.LoadScene(Constants.LONG_DETAILS_DISPLAY_SCENE_NAME);
         }
     }
 
