@@ -45,7 +45,7 @@ public class MovieDisplayPresenter
     }
 
     /// <summary> Remove all movies from the display. </summary>
-    private void UiView_OnRemoveAllMoviesEvent(object sender, System.EventArgs e)
+    private void MovieDisplay_OnRemoveAllMoviesEvent(object sender, System.EventArgs e)
     {
         RemoveAllMoviesFromDisplay();
     }
@@ -85,7 +85,7 @@ public class MovieDisplayPresenter
 
         modelData.OnFinishedLoadingMovieDataEvent += ModelData_OnFinishedLoadingMovieDataEvent;
 
-        movieDisplay.OnRemoveAllMoviesEvent += UiView_OnRemoveAllMoviesEvent;
+        movieDisplay.OnRemoveAllMoviesEvent += MovieDisplay_OnRemoveAllMoviesEvent;
         movieDisplay.OnSelectMovieEvent += MovieDisplay_OnSelectMovieEvent;
     }
 
@@ -100,7 +100,7 @@ public class MovieDisplayPresenter
 
         if (movieDisplay != null)
         {
-            movieDisplay.OnRemoveAllMoviesEvent -= UiView_OnRemoveAllMoviesEvent;
+            movieDisplay.OnRemoveAllMoviesEvent -= MovieDisplay_OnRemoveAllMoviesEvent;
             movieDisplay.OnSelectMovieEvent -= MovieDisplay_OnSelectMovieEvent;
         }
     }
