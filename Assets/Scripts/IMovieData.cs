@@ -3,10 +3,13 @@ using UnityEngine;
 
 /// <summary>
 /// One film's details, plus the image id and sprite from IImageUpdateable.
+/// Read-only view of a movie for presenters and views. Only DisplaySprite can be written through
+/// it, so the image retriever can assign it.
 /// </summary>
-public partial interface IMovieData : IImageUpdateable
+public interface IMovieData : IImageUpdateable
 {
     bool adult { get; }
+    string backdrop_path { get; }
     List<int> genre_ids { get; }
     string original_language { get; }
     string original_title { get; }

@@ -60,12 +60,3 @@ public class MovieData : IMovieData, IImageUpdateable
 
     public event System.EventHandler<Sprite> OnSpriteUpdatedEvent;
 }
-
-/// <summary>
-/// Read-only view of a movie for presenters and views. Only DisplaySprite can be written through
-/// it, so the image retriever can assign it.
-/// </summary>
-public partial interface IMovieData
-{
-    string backdrop_path { get; }
-}
