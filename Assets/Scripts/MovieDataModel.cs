@@ -83,7 +83,7 @@ public class MovieDataModel : IModel
     }
 
     /// <summary> All known genres. Setting them alerts the UI that the filter set has changed. </summary>
-    public System.Collections.Generic.List<Genre> AllGenres
+    public List<Genre> AllGenres
     {
         get { return allGenres; }
         set
@@ -95,7 +95,7 @@ public class MovieDataModel : IModel
     }
 
     /// <summary> Directly access the current movie data. </summary>
-    public System.Collections.Generic.IEnumerable<IMovieData> CurrentMovieData
+    public IEnumerable<IMovieData> CurrentMovieData
     {
         // Returns the live list, not a copy, so it changes when the next batch arrives.
         get { return storedMovieData; }
