@@ -33,8 +33,7 @@ public class FilterResultsPresenter
         filterResultsView.UpdateFilterSet(filter);
     }
 
-    /// <summary> Set up filter data by going through all current movie data (obtain from model data), retrieve all genres listed for that movie, adding them to a Dictionary that always contains only distinct genres. 
-    /// This method can throw an exception if the <see cref="MovieDataModel.CurrentMovieData"/> contains a movie whose genre ID isn't registered in the <see cref="MovieDataModel.AllGenres"/> list. </summary>
+    /// <summary> Set up filter data by going through all current movie data (obtain from model data), retrieve all genres listed for that movie, adding them to a Dictionary that always contains only distinct genres. </summary>
     private IEnumerable<Genre> GetDistinctGenresForUseInFiltering()
     {
         // Ids that match nothing in AllGenres contribute no genre. While AllGenres is null the
